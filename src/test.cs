@@ -67,7 +67,11 @@ public class test : MonoBehaviour
     }
     void SpringSwing()
     {
-
+        Vector3 dis = transform.position - bottom;
+        // Like a pendulum under the upward 9.8: the sideways offset turns it back toward upright.
+        W += 9.8f * dis.x / Mathf.Pow(dis.magnitude, 2) * Time.deltaTime;
+        W *= a;
+        transform.RotateAround(bottom, Vector3.forward, W * Time.deltaTime * 180 / Mathf.PI);
     }
 
     /// <summary>
