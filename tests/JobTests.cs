@@ -45,7 +45,7 @@ public class JobTests
         Assert.True(ball.GetComponent<AudioSource>().isPlaying);
 
         Assert.Contains(Frames(50, () => ball.position.x), x => x < -0.1f);
-        Frames(200, () => 0);
+        Program.Handle("wait 200");
         Near(4, ball.position.magnitude);
         Near(0, Vector3.Distance(ball.rotation * Vector3.up, ball.position.normalized));
     }
