@@ -13,17 +13,17 @@ public class Ymove : MonoBehaviour
     private Vector3 bottom;
     private float k;
     private float L;
-    private float aS;
+    private float springDamping;
 
     /// <summary>
     /// Scales the swing acceleration, and it falls off with the square of the distance.
     /// </summary>
     private float g = 10000.8f;
-    private float aR;
+    private float swingDamping;
     private bool start;
     public Transform targetObject; // 要环绕旋转的游戏物体
-    private float ow;
-    private Vector3 rotateAxi;
+    private float angularSpeed;
+    private Vector3 rotateAxis;
     private float time;
     private float limit;
     private Vector3 oriPosition;
@@ -38,12 +38,12 @@ public class Ymove : MonoBehaviour
         // that is 4 units.
         limit = 0.8f * L;
         oriPosition = transform.position;
-        aS = 0.9999f;
-        aR = 0.97f;
+        springDamping = 0.9999f;
+        swingDamping = 0.97f;
         start = false;
         // Records the start side, so later cross products show which side of the target the object
         // is on.
-        rotateAxi = Vector3.Cross(transform.position - targetObject.position, Vector3.down);
+        rotateAxis = Vector3.Cross(transform.position - targetObject.position, Vector3.down);
         // Gravity is off because all motion here is integrated by hand.
         rb.gravityScale = 0;
         // Uses the fixed step, which matches the FixedUpdate calls.
@@ -69,7 +69,7 @@ public class Ymove : MonoBehaviour
     {
         transform.position += v * time;
         // Keeps 99.99% of velocity per physics step.
-        v *= aS;
+        v *= springDamping;
 
         Vector3 dis = transform.position - bottom;
         // With k = 300 and a stretch of 0.1, the force is 30 toward the target.
@@ -87,21 +87,21 @@ public class Ymove : MonoBehaviour
     void SpringSwing()
     {
         float distance = Vector3.Distance(transform.position, targetObject.position);
-        float direction = Vector3.Distance(new Vector3(targetObject.position.x, transform.position.y, transform.position.z), transform.position);
+        float sideOffset = Vector3.Distance(new Vector3(targetObject.position.x, transform.position.y, transform.position.z), transform.position);
         // A negative dot product means the object crossed to the other side, so the restoring push
         // flips.
-        if (Vector3.Dot(Vector3.Cross(transform.position - targetObject.position, Vector3.down), rotateAxi) < 0)
+        if (Vector3.Dot(Vector3.Cross(transform.position - targetObject.position, Vector3.down), rotateAxis) < 0)
         {
-            direction = -direction;
+            sideOffset = -sideOffset;
         }
-        float a = -g * direction / Mathf.Pow(distance, 2);
-        ow += a * time;
+        float a = -g * sideOffset / Mathf.Pow(distance, 2);
+        angularSpeed += a * time;
         // Keeps 97% each step: after 50 steps, about 22% of the angular speed is left.
-        ow *= aR;
+        angularSpeed *= swingDamping;
 
         // Converts radians to degrees, then halves the result.
-        float angle = ow * time * 180 / Mathf.PI / 2;
-        transform.RotateAround(targetObject.position, rotateAxi, angle);
+        float angle = angularSpeed * time * 180 / Mathf.PI / 2;
+        transform.RotateAround(targetObject.position, rotateAxis, angle);
     }
 
     void Look2D()

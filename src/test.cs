@@ -14,8 +14,8 @@ public class test : MonoBehaviour
     private Vector3 bottom;
     private float k;
     private float L;
-    private float W;
-    private float a;
+    private float angularSpeed;
+    private float damping;
     private bool start;
     void Start()
     {
@@ -25,9 +25,9 @@ public class test : MonoBehaviour
         k = 50;
         // The rest length is the starting vertical gap, so the spring starts unstretched.
         L = gameObject.transform.position.y - bottom.y;
-        W = 0;
+        angularSpeed = 0;
         // Velocity keeps 99.95% per frame, so damping depends on frame rate.
-        a = 0.9995f;
+        damping = 0.9995f;
         start = false;
     }
 
@@ -47,7 +47,7 @@ public class test : MonoBehaviour
     void SpringMove()
     {
         transform.position += v * Time.deltaTime;
-        v *= a;
+        v *= damping;
         // Constant upward push of 9.8 divided by mass, applied before the spring force.
         AddForce(new Vector3(0, 9.8f, 0));
 
@@ -69,9 +69,9 @@ public class test : MonoBehaviour
     {
         Vector3 dis = transform.position - bottom;
         // Like a pendulum under the upward 9.8: the sideways offset turns it back toward upright.
-        W += 9.8f * dis.x / Mathf.Pow(dis.magnitude, 2) * Time.deltaTime;
-        W *= a;
-        transform.RotateAround(bottom, Vector3.forward, W * Time.deltaTime * 180 / Mathf.PI);
+        angularSpeed += 9.8f * dis.x / Mathf.Pow(dis.magnitude, 2) * Time.deltaTime;
+        angularSpeed *= damping;
+        transform.RotateAround(bottom, Vector3.forward, angularSpeed * Time.deltaTime * 180 / Mathf.PI);
     }
 
     /// <summary>
