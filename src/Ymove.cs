@@ -100,7 +100,7 @@ public class Ymove : MonoBehaviour
         angularSpeed *= swingDamping;
 
         // Converts radians to degrees, then halves the result.
-        float angle = angularSpeed * time * 180 / Mathf.PI / 2;
+        float angle = angularSpeed * time * Mathf.Rad2Deg / 2;
         transform.RotateAround(targetObject.position, rotateAxis, angle);
     }
 

@@ -71,7 +71,7 @@ public class test : MonoBehaviour
         // Like a pendulum under the upward 9.8: the sideways offset turns it back toward upright.
         angularSpeed += 9.8f * dis.x / Mathf.Pow(dis.magnitude, 2) * Time.deltaTime;
         angularSpeed *= damping;
-        transform.RotateAround(bottom, Vector3.forward, angularSpeed * Time.deltaTime * 180 / Mathf.PI);
+        transform.RotateAround(bottom, Vector3.forward, angularSpeed * Time.deltaTime * Mathf.Rad2Deg);
     }
 
     /// <summary>

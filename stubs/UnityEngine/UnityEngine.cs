@@ -63,6 +63,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
+        public const float Rad2Deg = 180 / PI;
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     }
 
