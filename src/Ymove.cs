@@ -31,7 +31,7 @@ public class Ymove : MonoBehaviour
     void Start()
     {
         rb = gameObject.GetComponent<Rigidbody2D>();
-        bottom = targetObject.transform.position;
+        bottom = targetObject.position;
         k = 300;
         L = gameObject.transform.position.y - bottom.y;
         // A drag may move the object at most 80% of the rest length from its start: with L = 5,
@@ -110,8 +110,7 @@ public class Ymove : MonoBehaviour
         // Flattening z keeps the rotation in the 2D plane.
         currentGravityDirection.z = 0;
         // Points local up away from the target.
-        Quaternion rot = Quaternion.FromToRotation(Vector3.up, -currentGravityDirection);
-        transform.rotation = rot;
+        transform.rotation = Quaternion.FromToRotation(Vector3.up, -currentGravityDirection);
     }
 
     IEnumerator OnMouseDown()
